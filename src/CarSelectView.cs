@@ -50,6 +50,12 @@ public class CarSelectView : CarSelectModel
 
     private ShopWindowModel _shopWindowModel;
 
+    private void Start()
+    {
+        GameManager.instance.OnStateChange(GameManager.gameState.Shop);
+        InitStart();
+    }
+
     /// <summary>
     /// Only cars that have both an info entry and a view panel get listeners.
     /// </summary>

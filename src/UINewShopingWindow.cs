@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Datas;
-using I2.Loc;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -12,7 +11,7 @@ using UnityEngine.UI.Extensions;
 /// Shows one offer category at a time (coins, gems or items), built from NEWPriceConfig assets,
 /// together with the player's balances and the not-enough-currency popup.
 /// </summary>
-public class UINewShopingWindow : MonoBehaviour
+public class UINewShopingWindow : MonoBehaviour, IShopWindowView
 {
    public Image BG;
    public GameObject EditAvatarPanel;
@@ -88,11 +87,21 @@ public class UINewShopingWindow : MonoBehaviour
 
    private float distance;
 
+   private System.Action onBalanceChanged;
+
    void Start()
    {
+      Addlistener();
       Init();
 
       GameManager.instance.OnStateChange(GameManager.gameState.ShopCoins);
+   }
+
+   public void Show(bool isCoins, System.Action onChanged)
+   {
+      if (isCoins)
+         TypeBuy = TypeBuy.coins;
+      onBalanceChanged = onChanged;
    }
 
    public void Addlistener()
@@ -330,6 +339,7 @@ public class UINewShopingWindow : MonoBehaviour
       // under an English culture.
       txtGold.text = ProgressManager.instance.game.currency.ToString("#,##0");
       txtDiamon.text = StorageLocal.Instance.getDiamonValue().ToString("#,##0");
+      onBalanceChanged?.Invoke();
    }
 
    /// <summary>
@@ -371,8 +381,8 @@ public class UINewShopingWindow : MonoBehaviour
    /// </summary>
    public void finishNotEnoughAnim()
    {
-      NotEnoughPanel.SetActive(false);
       NotEnoughPanel.GetComponentInChildren<TweenScale>().ResetToBeginning();
+      NotEnoughPanel.SetActive(false);
    }
 
    /// <summary>

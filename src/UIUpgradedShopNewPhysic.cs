@@ -39,6 +39,7 @@ public class UIUpgradedShopNewPhysic : MonoBehaviour
 
    public void IsPhysic(bool v)
    {
+      StartCoroutine(_IsPhysic(v));
    }
 
    IEnumerator _IsPhysic(bool isphysic)
