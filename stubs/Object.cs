@@ -94,6 +94,13 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
+
+        /// <summary>The first active object of that name.</summary>
+        public static GameObject Find(string name)
+        {
+            return PlayerLoop.objects.FirstOrDefault(go => go.activeInHierarchy && go.name == name);
+        }
+
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
