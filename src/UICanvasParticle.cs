@@ -42,7 +42,7 @@ public class UICanvasParticle : MonoBehaviour
         goParticle.transform.SetParent(gameObject.transform);
         goParticle.GetComponent<Transform>().localPosition = trans[count].localPosition;
 
-        var psList = goParticle.GetComponentsInChildren<ParticleSystem>();
+        var psList = goParticle.GetComponentsInChildren<ParticleSystem>(true);
 
         for (int i = 0; i < psList.Length; i++)
         {

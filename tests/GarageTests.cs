@@ -152,7 +152,7 @@ public class GarageTests : GameTest
 
         var bursts = particles.GetComponentsInChildren<ParticleSystem>();
         Assert.Equal(2, bursts.Length);
-        Assert.All(bursts, b => Assert.True(b.isPlaying));
+        Assert.All(bursts, b => Assert.True(b.isPlaying && b.main.useUnscaledTime));
         PlayerLoop.RunSeconds(2.05f);
         Assert.Empty(particles.GetComponentsInChildren<ParticleSystem>());
     }
