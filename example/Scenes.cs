@@ -77,14 +77,16 @@ public static class Scenes
             var panel = Child("Panel_" + i, root);
             Child("Name", panel, typeof(Text));
             Child("Price", panel, typeof(Text));
+            // The buy button sits inside the lock, so it hides with the lock once the car is owned.
+            var locked = Child("CarLocked", panel);
             view.CarsViews.Add(new CarSelectView.CarViewPanel
             {
                 CarSpawnPoint = Child("SpawnPoint", panel).transform,
                 CarSellectBtn = Child("Select_" + i, panel, typeof(Button)).GetComponent<Button>(),
-                CarBuyBtn = Child("Buy_" + i, panel, typeof(Button)).GetComponent<Button>(),
+                CarBuyBtn = Child("Buy_" + i, locked, typeof(Button)).GetComponent<Button>(),
                 UpgradeAvailable = Child("UpgradeAvailable", panel),
                 CarUnlocked = Child("CarUnlocked", panel),
-                CarLocked = Child("CarLocked", panel)
+                CarLocked = locked
             });
         }
         Button("Back", root, view.OnBack);

@@ -40,17 +40,20 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void EachButtonIsBoundToItsOwnCar()
+    public void EachButtonIsBoundToItsOwnCarAndTheCaptionsFollowTheSelection()
     {
         Array.Fill(Progress.game.boughtCars, true);
-        Garage();
+        Progress.game.activeCar = Progress.game.RealActiveCar = 1;
+        var view = Garage();
 
         for (int car = 4; car >= 0; car--)
         {
             Scenes.Click("Select_" + car);
+            PlayerLoop.RunFrames(1);
             Assert.Equal((car, car), (Progress.game.activeCar, Progress.game.RealActiveCar));
             Assert.Equal(1, PlayerPrefs.GetInt("CarSelectUnlockedClicked_" + car));
         }
+        Assert.Equal(new[] { "Selected", "Owned", "Owned", "Owned", "Coming soon" }, view.CarsViews.Select(p => Caption(p, "Price")));
     }
 
     [Fact]
@@ -60,12 +63,16 @@ public class GarageTests : GameTest
         var view = Garage();
 
         Scenes.Click("Buy_1");
+        PlayerLoop.RunFrames(1);
 
         Assert.Equal(50, Progress.game.currency);
         Assert.Equal((1, 0), (Progress.game.activeCar, Progress.game.RealActiveCar));
         Assert.True(new ProgressManager().game.boughtCars[1]);
         Assert.Equal("50", view.coinsLabel.text);
         Assert.False(view.CarsViews[1].CarLocked.activeSelf);
+        Assert.Equal("Owned", Caption(view.CarsViews[1], "Price"));
+        // The buy button sits in the lock, so an owned car can't be bought again.
+        Assert.False(view.CarsViews[1].CarBuyBtn.gameObject.activeInHierarchy);
     }
 
     [Fact]
