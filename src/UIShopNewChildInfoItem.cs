@@ -9,6 +9,7 @@ using UnityEngine.UI;
 public class UIShopNewChildInfoItem : MonoBehaviour
 {
     private int carNum;
+    private Text priceLabel;
     private int price;
     private bool isComming;
 
@@ -17,6 +18,7 @@ public class UIShopNewChildInfoItem : MonoBehaviour
         this.carNum = carNum;
         this.price = price;
         this.isComming = isComming;
+        priceLabel = transform.Find("Price").GetComponent<Text>();
         transform.Find("Name").GetComponent<Text>().text = carName;
         SetPrice(isBuyed, isRealActive);
     }
@@ -29,7 +31,7 @@ public class UIShopNewChildInfoItem : MonoBehaviour
 
     private void SetPrice(bool isBuyed, bool isRealActive)
     {
-        transform.Find("Price").GetComponent<Text>().text =
+        priceLabel.text =
             isComming ? "Coming soon" : isRealActive ? "Selected" : isBuyed ? "Owned" : price.ToString("#,##0");
     }
 }
