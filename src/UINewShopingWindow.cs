@@ -169,8 +169,8 @@ public class UINewShopingWindow : MonoBehaviour, IShopWindowView
 
    /// <summary>
    /// Clears the old cards, then creates one card per matching config in load order. The flags are
-   /// tested in the order gold, diamond, items. If none is set, no cards are built and the snap
-   /// layout is only recalculated.
+   /// tested in the order gold, diamond, items. If none is set, no cards are built. Either way the
+   /// snap layout is then recalculated, so it takes in the new cards.
    /// </summary>
    private void FillFromStartToEnd()
    {
@@ -232,10 +232,8 @@ public class UINewShopingWindow : MonoBehaviour, IShopWindowView
             }
          }
       }
-      else
-      {
-         p_HorizontalScrollSnap.UpdateLayout();
-      }
+
+      p_HorizontalScrollSnap.UpdateLayout();
    }
 
    /// <summary>

@@ -47,6 +47,7 @@ public class ShopWindowTests : GameTest
         Scenes.Click(tab);
 
         Assert.Equal(2, Cards().Length);
+        Assert.Equal(new[] { 0f, 800f }, Cards().Select(c => c.transform.localPosition.x));
         Assert.All(Cards(), c => Assert.IsType(card, c.GetComponent<UIGoldModelPref>()));
         Assert.Equal(background, window.BG.sprite.name);
         Assert.Equal(typeBuy, UINewShopingWindow.TypeBuy);
