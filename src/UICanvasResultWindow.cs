@@ -70,20 +70,6 @@ public class UICanvasResultWindow : MonoBehaviour
         Audio.PlayAsync("btn_push");
         AdsManager.Instance.ShowVideoReward(CheckGoldX2);
         NoteGo.SetActive(false);
-        // Pack and level are joined as text. Pack 2, level 3 gives "23", so num is 13. Pack 1,
-        // level 12 gives "112", which takes "11", so num is 10.
-        string level = ProgressManager.instance.levels.active_pack.ToString() + ProgressManager.instance.levels.active_level.ToString();
-
-
-        if (level.Length == 2)
-        {
-            num = int.Parse(level) - 10;
-        }
-        else if (level.Length == 3)
-        {
-            string strNum = level[0].ToString() + level[1].ToString();
-            num = int.Parse(strNum) - 1;
-        }
         FBManager.Instance.PostEvent("V" + Application.version.Replace(".", "") + "_X2Coin_LV" + num);
 
         BtnX2.SetActive(false);
@@ -144,6 +130,21 @@ public class UICanvasResultWindow : MonoBehaviour
         txtGoldEffect.text = this.Coins.ToString("#,##0");
 
 
+        // Pack and level are joined as text. Pack 2, level 3 gives "23", so num is 13. Pack 1,
+        // level 12 gives "112", which takes "11", so num is 10.
+        // The win event below and X2Gold's event both use it.
+        string level = ProgressManager.instance.levels.active_pack.ToString() + ProgressManager.instance.levels.active_level.ToString();
+
+
+        if (level.Length == 2)
+        {
+            num = int.Parse(level) - 10;
+        }
+        else if (level.Length == 3)
+        {
+            string strNum = level[0].ToString() + level[1].ToString();
+            num = int.Parse(strNum) - 1;
+        }
         if (isWin)
         {
             BtnX2.SetActive(false);

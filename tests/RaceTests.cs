@@ -143,6 +143,9 @@ public class RaceTests : GameTest
     [Fact]
     public void TheResultWindowShowsAWinWithNinetyPercentAndItsVideoDoublesTheCoins()
     {
+        var log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        Progress.levels.active_level = 3;
         FinishRace(first: true, kills: 2);
         var window = View.ResultWindow;
 
@@ -155,6 +158,7 @@ public class RaceTests : GameTest
         Assert.False(window.BtnX2.activeSelf);
         Assert.True(window.EffectAddCoins.activeSelf);
         Assert.Equal(1, StorageLocal.Instance.UseGetRewaredsOnDay);
+        Assert.Matches("_Win_LV3 (.|\\n)*_X2Coin_LV3\\n", log.ToString());
     }
 
     [Theory]
