@@ -18,8 +18,7 @@ public class InterfaceModel : MonoBehaviour
     {
         get
         {
-            bool flag = p_instance == null;
-            if (flag)
+            if (p_instance == null)
             {
                 p_instance = FindObjectOfType(typeof(InterfaceModel)) as InterfaceModel;
             }
@@ -35,8 +34,7 @@ public class InterfaceModel : MonoBehaviour
     {
         get
         {
-            bool flag = _raceManager == null;
-            if (flag)
+            if (_raceManager == null)
             {
                 _raceManager = RaceManager.instance;
             }
@@ -57,119 +55,119 @@ public class InterfaceModel : MonoBehaviour
     {
         int levelStartLevel = 0;
 
-        if (ProgressBase<ProgressManager>.instance.levels.active_pack == 1)
+        if (ProgressManager.instance.levels.active_pack == 1)
             levelStartLevel = 1;
-        else if (ProgressBase<ProgressManager>.instance.levels.active_pack == 2)
+        else if (ProgressManager.instance.levels.active_pack == 2)
             levelStartLevel = 2;
-        else if (ProgressBase<ProgressManager>.instance.levels.active_pack == 3)
+        else if (ProgressManager.instance.levels.active_pack == 3)
             levelStartLevel = 4;
-        else if (ProgressBase<ProgressManager>.instance.levels.active_pack == 4)
+        else if (ProgressManager.instance.levels.active_pack == 4)
             levelStartLevel = 5;
-        else if (ProgressBase<ProgressManager>.instance.levels.active_pack == 5)
+        else if (ProgressManager.instance.levels.active_pack == 5)
             levelStartLevel = 3;
 
         int coeffLocationChal = ChallengesConfig.instance.Coefficient.LocationCoeff;
 
         int coeffTimeChal;
 
-        if (ProgressBase<ProgressManager>.instance.settings.StartDailt)
+        if (ProgressManager.instance.settings.StartDailt)
             coeffTimeChal = 1;
-        else if (ProgressBase<ProgressManager>.instance.settings.StartWeek)
+        else if (ProgressManager.instance.settings.StartWeek)
             coeffTimeChal = ChallengesConfig.instance.Coefficient.WeeklyCoeff;
         else
             coeffTimeChal = ChallengesConfig.instance.Coefficient.MonthCoeff;
         // Daily wins over weekly and weekly over monthly; the daily entry is picked by
         // forDailyStart. The stored coin total gets this race's coins added, e.g. 40 stored + 15
         // now against 100 shows "55/100".
-        if (ProgressBase<ProgressManager>.instance.settings.StartMissionsCoin)
+        if (ProgressManager.instance.settings.StartMissionsCoin)
         {
             int K_list;
 
-            if (ProgressBase<ProgressManager>.instance.settings.StartDailt)
-                K_list = ProgressBase<ProgressManager>.instance.settings.dailyChal[ProgressBase<ProgressManager>.instance.settings.forDailyStart].kilkist;
-            else if (ProgressBase<ProgressManager>.instance.settings.StartWeek)
-                K_list = ProgressBase<ProgressManager>.instance.settings.weekChal.kilkist;
+            if (ProgressManager.instance.settings.StartDailt)
+                K_list = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].kilkist;
+            else if (ProgressManager.instance.settings.StartWeek)
+                K_list = ProgressManager.instance.settings.weekChal.kilkist;
             else
-                K_list = ProgressBase<ProgressManager>.instance.settings.monthChal.kilkist;
+                K_list = ProgressManager.instance.settings.monthChal.kilkist;
 
 
             int K_2;
 
-            if (ProgressBase<ProgressManager>.instance.settings.StartDailt)
-                K_2 = ProgressBase<ProgressManager>.instance.settings.dailyChal[ProgressBase<ProgressManager>.instance.settings.forDailyStart].collectedCoins + raceManager.coins;
-            else if (ProgressBase<ProgressManager>.instance.settings.StartWeek)
-                K_2 = ProgressBase<ProgressManager>.instance.settings.weekChal.collectedCoins + raceManager.coins;
+            if (ProgressManager.instance.settings.StartDailt)
+                K_2 = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].collectedCoins + raceManager.coins;
+            else if (ProgressManager.instance.settings.StartWeek)
+                K_2 = ProgressManager.instance.settings.weekChal.collectedCoins + raceManager.coins;
             else
-                K_2 = ProgressBase<ProgressManager>.instance.settings.monthChal.collectedCoins + raceManager.coins;
+                K_2 = ProgressManager.instance.settings.monthChal.collectedCoins + raceManager.coins;
 
             view.Coin.text = K_2 + "/" + K_list;
         }
-        else if (ProgressBase<ProgressManager>.instance.settings.StartMissionsCups)
+        else if (ProgressManager.instance.settings.StartMissionsCups)
         {
             int K_list;
 
-            if (ProgressBase<ProgressManager>.instance.settings.StartDailt)
-                K_list = ProgressBase<ProgressManager>.instance.settings.dailyChal[ProgressBase<ProgressManager>.instance.settings.forDailyStart].kilkist;
-            else if (ProgressBase<ProgressManager>.instance.settings.StartWeek)
-                K_list = ProgressBase<ProgressManager>.instance.settings.weekChal.kilkist;
+            if (ProgressManager.instance.settings.StartDailt)
+                K_list = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].kilkist;
+            else if (ProgressManager.instance.settings.StartWeek)
+                K_list = ProgressManager.instance.settings.weekChal.kilkist;
             else
-                K_list = ProgressBase<ProgressManager>.instance.settings.monthChal.kilkist;
+                K_list = ProgressManager.instance.settings.monthChal.kilkist;
 
             int K_2;
 
             // Unlike the coin, flip and kill branches, nothing from the current race is added to
             // the cup count.
-            if (ProgressBase<ProgressManager>.instance.settings.StartDailt)
-                K_2 = ProgressBase<ProgressManager>.instance.settings.dailyChal[ProgressBase<ProgressManager>.instance.settings.forDailyStart].collectedCup ;
-            else if (ProgressBase<ProgressManager>.instance.settings.StartWeek)
-                K_2 = ProgressBase<ProgressManager>.instance.settings.weekChal.collectedCup;
+            if (ProgressManager.instance.settings.StartDailt)
+                K_2 = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].collectedCup ;
+            else if (ProgressManager.instance.settings.StartWeek)
+                K_2 = ProgressManager.instance.settings.weekChal.collectedCup;
             else
-                K_2 = ProgressBase<ProgressManager>.instance.settings.monthChal.collectedCup;
+                K_2 = ProgressManager.instance.settings.monthChal.collectedCup;
 
             view.Coin.text = K_2 + "/" + K_list;
         }
-        else if (ProgressBase<ProgressManager>.instance.settings.StartMissionsFlips)
+        else if (ProgressManager.instance.settings.StartMissionsFlips)
         {
             int K_list;
 
-            if (ProgressBase<ProgressManager>.instance.settings.StartDailt)
-                K_list = ProgressBase<ProgressManager>.instance.settings.dailyChal[ProgressBase<ProgressManager>.instance.settings.forDailyStart].kilkist;
-            else if (ProgressBase<ProgressManager>.instance.settings.StartWeek)
-                K_list = ProgressBase<ProgressManager>.instance.settings.weekChal.kilkist;
+            if (ProgressManager.instance.settings.StartDailt)
+                K_list = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].kilkist;
+            else if (ProgressManager.instance.settings.StartWeek)
+                K_list = ProgressManager.instance.settings.weekChal.kilkist;
             else
-                K_list = ProgressBase<ProgressManager>.instance.settings.monthChal.kilkist;
+                K_list = ProgressManager.instance.settings.monthChal.kilkist;
 
 
             int K_2;
 
-            if (ProgressBase<ProgressManager>.instance.settings.StartDailt)
-                K_2 = ProgressBase<ProgressManager>.instance.settings.dailyChal[ProgressBase<ProgressManager>.instance.settings.forDailyStart].makeFlip + raceManager.flipsCount;
-            else if (ProgressBase<ProgressManager>.instance.settings.StartWeek)
-                K_2 = ProgressBase<ProgressManager>.instance.settings.weekChal.makeFlip + raceManager.flipsCount;
+            if (ProgressManager.instance.settings.StartDailt)
+                K_2 = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].makeFlip + raceManager.flipsCount;
+            else if (ProgressManager.instance.settings.StartWeek)
+                K_2 = ProgressManager.instance.settings.weekChal.makeFlip + raceManager.flipsCount;
             else
-                K_2 = ProgressBase<ProgressManager>.instance.settings.monthChal.makeFlip + raceManager.flipsCount;
+                K_2 = ProgressManager.instance.settings.monthChal.makeFlip + raceManager.flipsCount;
 
             view.Coin.text = K_2 + "/" + K_list;
         }
-        else if (ProgressBase<ProgressManager>.instance.settings.StartMissionsKils)
+        else if (ProgressManager.instance.settings.StartMissionsKils)
         {
             int K_list;
 
-            if (ProgressBase<ProgressManager>.instance.settings.StartDailt)
-                K_list = ProgressBase<ProgressManager>.instance.settings.dailyChal[ProgressBase<ProgressManager>.instance.settings.forDailyStart].kilkist;
-            else if (ProgressBase<ProgressManager>.instance.settings.StartWeek)
-                K_list = ProgressBase<ProgressManager>.instance.settings.weekChal.kilkist;
+            if (ProgressManager.instance.settings.StartDailt)
+                K_list = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].kilkist;
+            else if (ProgressManager.instance.settings.StartWeek)
+                K_list = ProgressManager.instance.settings.weekChal.kilkist;
             else
-                K_list = ProgressBase<ProgressManager>.instance.settings.monthChal.kilkist;
+                K_list = ProgressManager.instance.settings.monthChal.kilkist;
 
             int K_2;
 
-            if (ProgressBase<ProgressManager>.instance.settings.StartDailt)
-                K_2 = ProgressBase<ProgressManager>.instance.settings.dailyChal[ProgressBase<ProgressManager>.instance.settings.forDailyStart].killEnemy + raceManager.enemiesKilled;
-            else if (ProgressBase<ProgressManager>.instance.settings.StartWeek)
-                K_2 = ProgressBase<ProgressManager>.instance.settings.weekChal.killEnemy + raceManager.enemiesKilled;
+            if (ProgressManager.instance.settings.StartDailt)
+                K_2 = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].killEnemy + raceManager.enemiesKilled;
+            else if (ProgressManager.instance.settings.StartWeek)
+                K_2 = ProgressManager.instance.settings.weekChal.killEnemy + raceManager.enemiesKilled;
             else
-                K_2 = ProgressBase<ProgressManager>.instance.settings.monthChal.killEnemy + raceManager.enemiesKilled;
+                K_2 = ProgressManager.instance.settings.monthChal.killEnemy + raceManager.enemiesKilled;
 
             view.Coin.text = K_2 + "/" + K_list;
         }
@@ -179,7 +177,7 @@ public class InterfaceModel : MonoBehaviour
     public void OnButtonRestartClick()
     {
         Audio.Play("btn_push");
-        if (ProgressBase<ProgressManager>.instance.levels.active_pack != 5)
+        if (ProgressManager.instance.levels.active_pack != 5)
         {
             GameManager.instance.LoadLevel(SceneManager.GetActiveScene().name, false);
         }
@@ -191,7 +189,7 @@ public class InterfaceModel : MonoBehaviour
 
     public void SaveProgress(ProgressManager.Game game)
     {
-        ProgressBase<ProgressManager>.instance.game = game;
+        ProgressManager.instance.game = game;
     }
 
     /// <summary>
@@ -208,13 +206,13 @@ public class InterfaceModel : MonoBehaviour
         raceManager.UpdateCoinLAbelEvent += view.SetCoin;
         raceManager.OnShowBonusMessage += view.SetBonusMessage;
 
-        CanvasWindow.instance.Init(ProgressBase<ProgressManager>.instance.levels.active_pack, raceManager.levelData.mission);
+        CanvasWindow.instance.Init(ProgressManager.instance.levels.active_pack, raceManager.levelData.mission);
 
         ShowToDoList();
 
         // During challenges every mission icon is hidden and only the one for the challenge type
         // is shown. Cups use the WinRaces icon.
-        if (ProgressBase<ProgressManager>.instance.settings.chalengesStart)
+        if (ProgressManager.instance.settings.chalengesStart)
         {
             view.MissionProgressIcon.Coins.SetActive(false);
             view.MissionProgressIcon.Flips.SetActive(false);
@@ -225,19 +223,19 @@ public class InterfaceModel : MonoBehaviour
             view.MissionProgressIcon.WinRaces.SetActive(false);
             view.MissionProgressIcon.Time.SetActive(false);
 
-            if (ProgressBase<ProgressManager>.instance.settings.StartMissionsCoin)
+            if (ProgressManager.instance.settings.StartMissionsCoin)
             {
                 view.MissionProgressIcon.Coins.SetActive(true);
             }
-            else if (ProgressBase<ProgressManager>.instance.settings.StartMissionsCups)
+            else if (ProgressManager.instance.settings.StartMissionsCups)
             {
                 view.MissionProgressIcon.WinRaces.SetActive(true);
             }
-            else if (ProgressBase<ProgressManager>.instance.settings.StartMissionsFlips)
+            else if (ProgressManager.instance.settings.StartMissionsFlips)
             {
                 view.MissionProgressIcon.Flips.SetActive(true);
             }
-            else if (ProgressBase<ProgressManager>.instance.settings.StartMissionsKils)
+            else if (ProgressManager.instance.settings.StartMissionsKils)
             {
                 view.MissionProgressIcon.Kills.SetActive(true);
             }
@@ -258,7 +256,7 @@ public class InterfaceModel : MonoBehaviour
             StartCoroutine(timeCheck());
         }
 
-        if (!ProgressBase<ProgressManager>.instance.settings.isLeftHanded)
+        if (!ProgressManager.instance.settings.isLeftHanded)
         {
             view.Init();
         }
@@ -286,7 +284,7 @@ public class InterfaceModel : MonoBehaviour
     /// </summary>
     private void SetPositionProgressBar()
     {
-        if (!ProgressBase<ProgressManager>.instance.settings.chalengesStart)
+        if (!ProgressManager.instance.settings.chalengesStart)
         {
             view.positionLable.text = string.Format("{0}/{1}", _raceManager.position, _raceManager.totalCars);
             // Green only for first place. Every other position resets to white.
@@ -305,7 +303,7 @@ public class InterfaceModel : MonoBehaviour
     /// </summary>
     private void SetMissionProgressBar()
     {
-        if (!ProgressBase<ProgressManager>.instance.settings.chalengesStart)
+        if (!ProgressManager.instance.settings.chalengesStart)
         {
             string value = string.Empty;
             bool isCompleted = false;
@@ -426,8 +424,8 @@ public class InterfaceModel : MonoBehaviour
     {
         GameManager.instance.OnStateChange(GameManager.gameState.TodoList);
         view.InitToDoList(
-            ProgressBase<ProgressManager>.instance.levels.Pack().Level().isFirstPlace,
-            ProgressBase<ProgressManager>.instance.levels.Pack().Level().isMissionWin,
+            ProgressManager.instance.levels.Pack().Level().isFirstPlace,
+            ProgressManager.instance.levels.Pack().Level().isMissionWin,
             raceManager.levelData.mission.ToString(),
             (int)raceManager.levelData.target);
     }
@@ -471,7 +469,7 @@ public class InterfaceModel : MonoBehaviour
                 OnButtonStartClick();
                 return;
             case GameManager.gameState.Finish:
-                if (ProgressBase<ProgressManager>.instance.game.useBoosterVideo)
+                if (ProgressManager.instance.game.useBoosterVideo)
                 {
                     ShowAd(OnButtonLevelsClick);
                     return;
@@ -486,7 +484,7 @@ public class InterfaceModel : MonoBehaviour
     /// </summary>
     public void OnButtonPauseClick()
     {
-        if (ProgressBase<ProgressManager>.instance.settings.isLeftHanded &&
+        if (ProgressManager.instance.settings.isLeftHanded &&
             NEWTutorialInterface.isTutorial && NEWTutorialInterface.Instance.Blockpause)
         {
             return;
@@ -530,17 +528,17 @@ public class InterfaceModel : MonoBehaviour
     public void OnButtonLevelsClick()
     {
         Audio.Play("btn_push");
-        ProgressBase<ProgressManager>.instance.game.activeLevelSelected = false;
+        ProgressManager.instance.game.activeLevelSelected = false;
         if (T_first || T_missionWin)
         {
             if (!T_death)
             {
-                ProgressBase<ProgressManager>.instance.SetNextLevelAsCurrent();
+                ProgressManager.instance.SetNextLevelAsCurrent();
             }
         }
         Audio.Stop(null);
         // The booster flag is cleared before leaving so it does not carry into the next race.
-        ProgressBase<ProgressManager>.instance.game.useBoosterVideo = false;
+        ProgressManager.instance.game.useBoosterVideo = false;
         GameManager.instance.LoadLevel("Levels", true);
     }
 
@@ -569,8 +567,8 @@ public class InterfaceModel : MonoBehaviour
     public void CalculateResult()
     {
         // Read before any flags are updated, so these hold the state saved from earlier races.
-        bool isStarWin = ProgressBase<ProgressManager>.instance.levels.Pack().Level().isMissionWin;
-        bool cupWin = ProgressBase<ProgressManager>.instance.levels.Pack().Level().isFirstPlace;
+        bool isStarWin = ProgressManager.instance.levels.Pack().Level().isMissionWin;
+        bool cupWin = ProgressManager.instance.levels.Pack().Level().isFirstPlace;
 
         int carPosition = -1;
 
@@ -592,17 +590,17 @@ public class InterfaceModel : MonoBehaviour
         if (carPosition == 0)
         {
             T_ratings = 3;
-            starsCoins = 150 * ProgressBase<ProgressManager>.instance.levels.active_pack;
+            starsCoins = 150 * ProgressManager.instance.levels.active_pack;
         }
         else if (carPosition == 1)
         {
             T_ratings = 2;
-            starsCoins = 50 * ProgressBase<ProgressManager>.instance.levels.active_pack;
+            starsCoins = 50 * ProgressManager.instance.levels.active_pack;
         }
         else if (carPosition == 2)
         {
             T_ratings = 1;
-            starsCoins = 25 * ProgressBase<ProgressManager>.instance.levels.active_pack;
+            starsCoins = 25 * ProgressManager.instance.levels.active_pack;
         }
         else
         {
@@ -617,9 +615,9 @@ public class InterfaceModel : MonoBehaviour
 
         if (isFirstWin)
         {
-            int active_pack1 = ProgressBase<ProgressManager>.instance.levels.active_pack;
-            int active_level1 = ProgressBase<ProgressManager>.instance.levels.active_level;
-          int activePack = ProgressBase<ProgressManager>.instance.levels.active_pack;
+            int active_pack1 = ProgressManager.instance.levels.active_pack;
+            int active_level1 = ProgressManager.instance.levels.active_level;
+          int activePack = ProgressManager.instance.levels.active_pack;
         }
 
         int bonus_reward = raceManager.levelData.reward;
@@ -663,8 +661,8 @@ public class InterfaceModel : MonoBehaviour
             isMissionWin = false;
         }
 
-        bool isFirstWinP = ProgressBase<ProgressManager>.instance.levels.Pack((int)ProgressBase<ProgressManager>.instance.levels.active_pack).Level((int)ProgressBase<ProgressManager>.instance.levels.active_level).isFirstPlace;
-        bool isMissionWinP = ProgressBase<ProgressManager>.instance.levels.Pack((int)ProgressBase<ProgressManager>.instance.levels.active_pack).Level((int)ProgressBase<ProgressManager>.instance.levels.active_level).isMissionWin;
+        bool isFirstWinP = ProgressManager.instance.levels.Pack(ProgressManager.instance.levels.active_pack).Level(ProgressManager.instance.levels.active_level).isFirstPlace;
+        bool isMissionWinP = ProgressManager.instance.levels.Pack(ProgressManager.instance.levels.active_pack).Level(ProgressManager.instance.levels.active_level).isMissionWin;
 
         // Saved earlier wins are OR'd in, so replaying a won level is still treated and shown as a
         // win.
@@ -681,32 +679,32 @@ public class InterfaceModel : MonoBehaviour
         // Outside challenges, any win saves a ghost record and marks the level complete.
         if (isFirstWin || isMissionWin)
         {
-            if (!ProgressBase<ProgressManager>.instance.settings.chalengesStart)
+            if (!ProgressManager.instance.settings.chalengesStart)
             {
                 raceManager.carController.GhostModule.SaveRecord(3f);
 
-                ProgressBase<ProgressManager>.instance.levels.Pack().Level().isComplete = true;
+                ProgressManager.instance.levels.Pack().Level().isComplete = true;
                 // OR keeps flags set once earned; a later loss never clears them.
-                ProgressBase<ProgressManager>.instance.levels.Pack((int)ProgressBase<ProgressManager>.instance.levels.active_pack).Level((int)ProgressBase<ProgressManager>.instance.levels.active_level).isFirstPlace = (ProgressBase<ProgressManager>.instance.levels.Pack((int)ProgressBase<ProgressManager>.instance.levels.active_pack).Level((int)ProgressBase<ProgressManager>.instance.levels.active_level).isFirstPlace | isFirstWin);
-                ProgressBase<ProgressManager>.instance.levels.Pack((int)ProgressBase<ProgressManager>.instance.levels.active_pack).Level((int)ProgressBase<ProgressManager>.instance.levels.active_level).isMissionWin = (ProgressBase<ProgressManager>.instance.levels.Pack((int)ProgressBase<ProgressManager>.instance.levels.active_pack).Level((int)ProgressBase<ProgressManager>.instance.levels.active_level).isMissionWin | isMissionWin);
+                ProgressManager.instance.levels.Pack(ProgressManager.instance.levels.active_pack).Level(ProgressManager.instance.levels.active_level).isFirstPlace = (ProgressManager.instance.levels.Pack(ProgressManager.instance.levels.active_pack).Level(ProgressManager.instance.levels.active_level).isFirstPlace | isFirstWin);
+                ProgressManager.instance.levels.Pack(ProgressManager.instance.levels.active_pack).Level(ProgressManager.instance.levels.active_level).isMissionWin = (ProgressManager.instance.levels.Pack(ProgressManager.instance.levels.active_pack).Level(ProgressManager.instance.levels.active_level).isMissionWin | isMissionWin);
 
                 // The next level unlocks and levels are saved only for a top-three rating, even
                 // when the mission itself was won.
                 if (T_ratings > 0)
                 {
-                    ProgressBase<ProgressManager>.instance.OpenNextLevel();
-                    ProgressBase<ProgressManager>.instance.Save(ProgressManager.SaveType.Levels);
+                    ProgressManager.instance.OpenNextLevel();
+                    ProgressManager.instance.Save(ProgressManager.SaveType.Levels);
                 }
 
                 // The tournament counts as won only when levels 1 to 9 of pack 5 all have both the
                 // cup and the mission. The PlayerPrefs key is written once.
-                if (ProgressBase<ProgressManager>.instance.levels.active_pack == 5)
+                if (ProgressManager.instance.levels.active_pack == 5)
                 {
                     bool complete = true;
 
                     for (int i = 1; i <= 9; ++i)
                     {
-                        if (!ProgressBase<ProgressManager>.instance.levels.Pack(5).Level(i).isFirstPlace || !ProgressBase<ProgressManager>.instance.levels.Pack(5).Level(i).isMissionWin)
+                        if (!ProgressManager.instance.levels.Pack(5).Level(i).isFirstPlace || !ProgressManager.instance.levels.Pack(5).Level(i).isMissionWin)
                         {
                             complete = false;
                             break;
@@ -719,10 +717,10 @@ public class InterfaceModel : MonoBehaviour
                     }
                 }
 
-                int currentWorld = ProgressBase<ProgressManager>.instance.levels.active_pack;
+                int currentWorld = ProgressManager.instance.levels.active_pack;
 
                 // Winning level 9 marks its world complete in PlayerPrefs, once per world.
-                if (ProgressBase<ProgressManager>.instance.levels.active_level == 9 &&
+                if (ProgressManager.instance.levels.active_level == 9 &&
                     PlayerPrefs.GetInt("CompleteWorld" + currentWorld.ToString(), 0) == 0)
                 {
                     PlayerPrefs.SetInt("CompleteWorld" + currentWorld.ToString(), 1);
@@ -736,21 +734,21 @@ public class InterfaceModel : MonoBehaviour
         }
 
 
-        if (!ProgressBase<ProgressManager>.instance.settings.chalengesStart)
+        if (!ProgressManager.instance.settings.chalengesStart)
         {
 
             // Only kill and star coins go to currency. Coins picked up during the race go to
             // statistics. During challenges T_Total keeps its previous value.
             T_Total = killsCoins + starsCoins;
-            ProgressBase<ProgressManager>.instance.game.currency += T_Total;
+            ProgressManager.instance.game.currency += T_Total;
         }
-        if (ProgressBase<ProgressManager>.instance.settings.chalengesStart)
+        if (ProgressManager.instance.settings.chalengesStart)
         {
             
         }
         else
         {
-            ProgressBase<ProgressManager>.instance.game.statistics.coinsEarned += raceManager.coins;
+            ProgressManager.instance.game.statistics.coinsEarned += raceManager.coins;
         }
 
         // Stored for ShowResultView and OnButtonLevelsClick.
@@ -763,7 +761,7 @@ public class InterfaceModel : MonoBehaviour
 
         if (!cupWin && !isStarWin)
         {
-            if (ProgressBase<ProgressManager>.instance.levels.active_level == 5)
+            if (ProgressManager.instance.levels.active_level == 5)
             {
             }
         }
@@ -779,7 +777,7 @@ public class InterfaceModel : MonoBehaviour
         {
             for (int j = 10; j <= 12; j++)
             {
-                if (ProgressBase<ProgressManager>.instance.levels.Pack(i).Level(j).isFirstPlace && ProgressBase<ProgressManager>.instance.levels.Pack(i).Level(j).isMissionWin)
+                if (ProgressManager.instance.levels.Pack(i).Level(j).isFirstPlace && ProgressManager.instance.levels.Pack(i).Level(j).isMissionWin)
                 {
                     num++;
                 }

@@ -181,9 +181,9 @@ public class UICanvasResultWindow : MonoBehaviour
 
             // The time is logged only when a start time is stored. It is the seconds elapsed since
             // that stored time.
-            if (PersistentSingleton<StorageLocal>.Instance.GetPlayerGameTime() != "")
+            if (StorageLocal.Instance.GetPlayerGameTime() != "")
             {
-                TimeSpan t = DateTime.Now - DateTime.Parse(PersistentSingleton<StorageLocal>.Instance.GetPlayerGameTime());
+                TimeSpan t = DateTime.Now - DateTime.Parse(StorageLocal.Instance.GetPlayerGameTime());
 
                 FBManager.Instance.LogTimeWin(t.TotalSeconds, t.TotalSeconds, "V" + Application.version.Replace(".", "") + "_Win_LV" + num);
             }
