@@ -72,16 +72,15 @@ public class CarSelectModel : MonoBehaviour
     void AutoInit()
     {
         // Exactly five price tables are loaded, so boughtCars must not be longer than five.
-        var md = new ShopData[5];
+        var priceData = new ShopData[5];
 
         for (int i = 0; i < 5; i++)
         {
-            md[i] = Config.LoadShopData("ShopPricesCar/ShopPricesCar_" + i);
+            priceData[i] = Config.LoadShopData("ShopPricesCar/ShopPricesCar_" + i);
         }
-        var r = ProgressManager.instance.cars;
-        CarUpgrades = r;
+        CarUpgrades = ProgressManager.instance.cars;
 
-        PriceData = md;
+        PriceData = priceData;
     }
 
     public void UpdateInfo()
@@ -89,7 +88,7 @@ public class CarSelectModel : MonoBehaviour
         // Entries are replaced by index, never removed, so CarsInfo[i] always describes car i.
         for (int i = 0; i < ProgressManager.instance.game.boughtCars.Length; i++)
         {
-            var r = new CarInfoPanel
+            var info = new CarInfoPanel
             {
                 Name = PriceData[i].CarName,
                 isBuyed = ProgressManager.instance.game.boughtCars[i],
@@ -97,9 +96,9 @@ public class CarSelectModel : MonoBehaviour
             };
 
             if (CarsInfo.Count > i)
-                CarsInfo[i] = r;
+                CarsInfo[i] = info;
             else
-                CarsInfo.Add(r);
+                CarsInfo.Add(info);
         }
     }
 

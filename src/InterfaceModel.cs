@@ -81,95 +81,95 @@ public class InterfaceModel : MonoBehaviour
         // now against 100 shows "55/100".
         if (ProgressManager.instance.settings.StartMissionsCoin)
         {
-            int K_list;
+            int required;
 
             if (ProgressManager.instance.settings.StartDailt)
-                K_list = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].kilkist;
+                required = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].kilkist;
             else if (ProgressManager.instance.settings.StartWeek)
-                K_list = ProgressManager.instance.settings.weekChal.kilkist;
+                required = ProgressManager.instance.settings.weekChal.kilkist;
             else
-                K_list = ProgressManager.instance.settings.monthChal.kilkist;
+                required = ProgressManager.instance.settings.monthChal.kilkist;
 
 
-            int K_2;
+            int collected;
 
             if (ProgressManager.instance.settings.StartDailt)
-                K_2 = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].collectedCoins + raceManager.coins;
+                collected = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].collectedCoins + raceManager.coins;
             else if (ProgressManager.instance.settings.StartWeek)
-                K_2 = ProgressManager.instance.settings.weekChal.collectedCoins + raceManager.coins;
+                collected = ProgressManager.instance.settings.weekChal.collectedCoins + raceManager.coins;
             else
-                K_2 = ProgressManager.instance.settings.monthChal.collectedCoins + raceManager.coins;
+                collected = ProgressManager.instance.settings.monthChal.collectedCoins + raceManager.coins;
 
-            view.Coin.text = K_2 + "/" + K_list;
+            view.Coin.text = collected + "/" + required;
         }
         else if (ProgressManager.instance.settings.StartMissionsCups)
         {
-            int K_list;
+            int required;
 
             if (ProgressManager.instance.settings.StartDailt)
-                K_list = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].kilkist;
+                required = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].kilkist;
             else if (ProgressManager.instance.settings.StartWeek)
-                K_list = ProgressManager.instance.settings.weekChal.kilkist;
+                required = ProgressManager.instance.settings.weekChal.kilkist;
             else
-                K_list = ProgressManager.instance.settings.monthChal.kilkist;
+                required = ProgressManager.instance.settings.monthChal.kilkist;
 
-            int K_2;
+            int collected;
 
             // Unlike the coin, flip and kill branches, nothing from the current race is added to
             // the cup count.
             if (ProgressManager.instance.settings.StartDailt)
-                K_2 = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].collectedCup ;
+                collected = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].collectedCup ;
             else if (ProgressManager.instance.settings.StartWeek)
-                K_2 = ProgressManager.instance.settings.weekChal.collectedCup;
+                collected = ProgressManager.instance.settings.weekChal.collectedCup;
             else
-                K_2 = ProgressManager.instance.settings.monthChal.collectedCup;
+                collected = ProgressManager.instance.settings.monthChal.collectedCup;
 
-            view.Coin.text = K_2 + "/" + K_list;
+            view.Coin.text = collected + "/" + required;
         }
         else if (ProgressManager.instance.settings.StartMissionsFlips)
         {
-            int K_list;
+            int required;
 
             if (ProgressManager.instance.settings.StartDailt)
-                K_list = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].kilkist;
+                required = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].kilkist;
             else if (ProgressManager.instance.settings.StartWeek)
-                K_list = ProgressManager.instance.settings.weekChal.kilkist;
+                required = ProgressManager.instance.settings.weekChal.kilkist;
             else
-                K_list = ProgressManager.instance.settings.monthChal.kilkist;
+                required = ProgressManager.instance.settings.monthChal.kilkist;
 
 
-            int K_2;
+            int collected;
 
             if (ProgressManager.instance.settings.StartDailt)
-                K_2 = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].makeFlip + raceManager.flipsCount;
+                collected = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].makeFlip + raceManager.flipsCount;
             else if (ProgressManager.instance.settings.StartWeek)
-                K_2 = ProgressManager.instance.settings.weekChal.makeFlip + raceManager.flipsCount;
+                collected = ProgressManager.instance.settings.weekChal.makeFlip + raceManager.flipsCount;
             else
-                K_2 = ProgressManager.instance.settings.monthChal.makeFlip + raceManager.flipsCount;
+                collected = ProgressManager.instance.settings.monthChal.makeFlip + raceManager.flipsCount;
 
-            view.Coin.text = K_2 + "/" + K_list;
+            view.Coin.text = collected + "/" + required;
         }
         else if (ProgressManager.instance.settings.StartMissionsKils)
         {
-            int K_list;
+            int required;
 
             if (ProgressManager.instance.settings.StartDailt)
-                K_list = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].kilkist;
+                required = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].kilkist;
             else if (ProgressManager.instance.settings.StartWeek)
-                K_list = ProgressManager.instance.settings.weekChal.kilkist;
+                required = ProgressManager.instance.settings.weekChal.kilkist;
             else
-                K_list = ProgressManager.instance.settings.monthChal.kilkist;
+                required = ProgressManager.instance.settings.monthChal.kilkist;
 
-            int K_2;
+            int collected;
 
             if (ProgressManager.instance.settings.StartDailt)
-                K_2 = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].killEnemy + raceManager.enemiesKilled;
+                collected = ProgressManager.instance.settings.dailyChal[ProgressManager.instance.settings.forDailyStart].killEnemy + raceManager.enemiesKilled;
             else if (ProgressManager.instance.settings.StartWeek)
-                K_2 = ProgressManager.instance.settings.weekChal.killEnemy + raceManager.enemiesKilled;
+                collected = ProgressManager.instance.settings.weekChal.killEnemy + raceManager.enemiesKilled;
             else
-                K_2 = ProgressManager.instance.settings.monthChal.killEnemy + raceManager.enemiesKilled;
+                collected = ProgressManager.instance.settings.monthChal.killEnemy + raceManager.enemiesKilled;
 
-            view.Coin.text = K_2 + "/" + K_list;
+            view.Coin.text = collected + "/" + required;
         }
 
     }
