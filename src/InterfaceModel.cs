@@ -773,7 +773,7 @@ public class InterfaceModel : MonoBehaviour
     private void CheckDeathmatches()
     {
         int num = 0;
-        for (int i = 1; i <= 5; i++)
+        for (int i = 1; i <= ProgressManager.Levels.PacksCount; i++)
         {
             for (int j = 10; j <= 12; j++)
             {
