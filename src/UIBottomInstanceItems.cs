@@ -93,13 +93,13 @@ public class UIBottomInstanceItems : MonoBehaviour
 
 
    /// <summary>
-   /// Maps the stored key for slot idex to the itemsIntances entry with the matching enum. An
+   /// Maps the stored key for the given slot to the itemsIntances entry with the matching enum. An
    /// unknown key, or a key with no matching entry, returns itemsIntances[0], so the array must not
    /// be empty.
    /// </summary>
-   private ItemsIntance GetCurrentInstance(int idex)
+   private ItemsIntance GetCurrentInstance(int slot)
    {
-      string key = StorageLocal.Instance.getNEWItemsSuport(idex);
+      string key = StorageLocal.Instance.getNEWItemsSuport(slot);
       ItemsIntance iInstance = itemsIntances[0];
       if (key == CONSTANTS.HEALTH)
       {
